@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EnableOnlyOnStandalone : MonoBehaviour {
+
+	public GameObject objectToEnable = null;
+
+	void Awake() {
+		objectToEnable.SetActive (false);
+	}
+}
