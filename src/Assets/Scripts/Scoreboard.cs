@@ -59,7 +59,7 @@ public class Scoreboard : MonoBehaviour
 		if (accumulatedTime > checkTime)
 		{
             // check score position
-			if (queue.playerGoal - buffer < playerInput && playerInput < queue.playerGoal + buffer)
+			if ((1f - queue.playerGoal) * GetColor.multiplier - buffer < playerInput && playerInput < (1f - queue.playerGoal) * GetColor.multiplier + buffer)
 			{
 				currentScore += addScore;
                 scoreEvent.Invoke(currentScore / 100f);
