@@ -58,8 +58,8 @@ public static class Scenes
         soundPitch.queue = queueWave;
         soundPitch.inputController = tapping;
         soundPitch.audioTracks = new List<AudioClip> {
-            AudioClip.Create("Track 1", 44100 * 40, 2, 44100, false),
-            AudioClip.Create("Track 2", 44100 * 60, 2, 44100, false) };
+            AudioClip.Create("Track 1", 44100 * 30, 2, 44100, false),
+            AudioClip.Create("Track 2", 44100 * 45, 2, 44100, false) };
 
         game = Add<Game>("Game");
         game.backFade = AddFade("Back Fade", 0, false);

@@ -124,6 +124,7 @@ public class GameTests
     public void WavesBuildColouredMeshesDropPointsOffTheScreenAndPutParticlesAtTheEnd()
     {
         SceneManager.LoadScene("Game");
+        HoldGoal(0.3f);
         Run(4.5f);
         PlayerWave wave = Scenes.playerWave;
         int count = wave.pts.Count;
@@ -163,6 +164,7 @@ public class GameTests
         Run(12, 0.8f);
         float onGoal = Scenes.scoreboard.getCurrentScore();
         Assert.True(onGoal > 105);
+        Assert.Equal(onGoal / 100, Scenes.background.saturation);
 
         Run(10, 0.3f);
         float score = Scenes.scoreboard.getCurrentScore();
@@ -229,6 +231,7 @@ public class GameTests
     public void EscapeQuits()
     {
         SceneManager.LoadScene("Game");
+        Assert.True(Application.isPlaying);
         Engine.Press(KeyCode.Escape);
         Run(0.1f);
         Assert.False(Application.isPlaying);
