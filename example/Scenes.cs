@@ -149,8 +149,9 @@ public static class Scenes
         if (Engine.scene == "Title Screen")
             return $"Title Screen | prompt: {prompts.images.First(i => i.activeInHierarchy).name} | fade {titleInput.fade.fadeImage.color.a:F2}";
         Color c = playerWave.colors.FirstOrDefault();
+        string Hex(float value) => ((int)(Mathf.Clamp(value, 0, 1) * 255)).ToString("X2");
         string label = game.scoreLabel.gameObject.activeInHierarchy ? " | score label: " + game.scoreLabel.label.text : "";
-        return $"Game | interval {tapping.currentInterval:F2} colour #{(int)(c.r * 255):X2}{(int)(c.g * 255):X2}{(int)(c.b * 255):X2}"
+        return $"Game | interval {tapping.currentInterval:F2} colour #{Hex(c.r)}{Hex(c.g)}{Hex(c.b)}"
             + $" | goal {queueWave.playerGoal:F2} | score {scoreboard.getCurrentScore()} | pitch {soundPitch.audio.pitch:F2} | splats {Splats()}{label}";
     }
 }
