@@ -140,6 +140,13 @@ public class GameTests
         Assert.True(wave.particles.gameObject.activeInHierarchy);
         Assert.Equal(wave.transform.position + wave.pts[^1], wave.particles.transform.position);
         Assert.Equal(wave.colors[^1], wave.particles.startColor);
+
+        Mesh line = wave.filter.mesh, outline = wave.outlineFilter.mesh;
+        wave.transform.position -= new Vector3(20, 0, 0);
+        Run(0.1f);
+        Assert.False(line);
+        Assert.False(outline);
+        Assert.Single(wave.pts);
     }
 
     [Fact]
@@ -187,7 +194,9 @@ public class GameTests
         Assert.Equal(sound.clip.length, Scenes.scoreboard.gameTimeLength);
         Assert.Equal(1, sound.pitch);
         Run(3);
-        Assert.InRange(sound.pitch, 0.4f, 0.5f);
+        Assert.InRange(sound.pitch, 0.5f, 0.6f);
+        Run(5, 0.1f);
+        Assert.InRange(sound.pitch, 1.3f, 1.5f);
     }
 
     [Fact]

@@ -15,6 +15,13 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
 
+        // Marks the object destroyed.
+        public static void Destroy(Object obj)
+        {
+            if (obj)
+                obj.destroyed = true;
+        }
+
         // Clones the object and its components, and points each reference into the original at its clone.
         public static T Instantiate<T>(T original) where T : Object
         {

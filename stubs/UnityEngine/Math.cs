@@ -73,6 +73,7 @@ namespace UnityEngine
         public const float PI = MathF.PI;
 
         public static float Sin(float f) => MathF.Sin(f);
+        public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);

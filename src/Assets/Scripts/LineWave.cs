@@ -71,7 +71,7 @@ public class LineWave : MonoBehaviour
         Vector2 point = Camera.main.WorldToViewportPoint(this.transform.position + pts[pts.Count - 1]);
         bool shouldRegenerate = false;
 
-        while (point.x > 1f || point.x < 0f)
+        while (pts.Count > 1 && (point.x > 1f || point.x < 0f))
         {
             pts.RemoveAt(pts.Count - 1);
             colors.RemoveAt(colors.Count - 1);
@@ -217,10 +217,16 @@ public class LineWave : MonoBehaviour
 
         outlineMesh.name = "Outline";
 
+        Destroy(filter.mesh);
         filter.mesh = mesh;
 
         if (outlineFilter)
+        {
+            Destroy(outlineFilter.mesh);
             outlineFilter.mesh = outlineMesh;
+        }
+        else
+            Destroy(outlineMesh);
     }
 
     public float UpdateForInterval(float interval)

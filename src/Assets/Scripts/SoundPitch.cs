@@ -33,14 +33,14 @@ public class SoundPitch : MonoBehaviour
 
 		if (accumulatedTime > checkTime)
 		{
-			if (1f - queue.playerGoal - ( 1f - inputController.currentInterval ) < buffer )
+			if (Mathf.Abs(1f - queue.playerGoal - ( 1f - inputController.currentInterval )) < buffer )
 			{
 				audio.pitch = 1f;
 			}
 			else
 			{
 				if(queue.playerGoal > .4) {
-					audio.pitch = 1 - (1f - queue.playerGoal) - (1f - inputController.currentInterval);
+					audio.pitch = 1 - ((1f - queue.playerGoal) - (1f - inputController.currentInterval));
 				}
 				else {
 					audio.pitch = 1 + (1f - queue.playerGoal) - (1f - inputController.currentInterval);
