@@ -40,7 +40,7 @@ public class Game : MonoBehaviour {
 
 		// When all splats have been spawned, fade the rest of the UI in
 		backFade.gameObject.SetActive(true);
-		backFade.In(1f, () =>  { DisplayScore((int)finalScore); } );
+		backFade.In(1f, () =>  { DisplayScore(finalScore); } );
 	}
 
 	private void DisplayScore(float finalScore) {
