@@ -147,18 +147,18 @@ public class LineWave : MonoBehaviour
             }
 
             //Interpolate between two directions with perpendicular.
-            Vector3 next_ = pts[i + 1]; //I dunno, maybe just avoid keywords.
-            Vector3 dire = (next_ - cur).normalized;
+            Vector3 nextPoint = pts[i + 1];
+            Vector3 nextDir = (nextPoint - cur).normalized;
 
-            Vector3 perpe = Vector3.Cross(dire, Vector3.forward);
+            Vector3 nextPerp = Vector3.Cross(nextDir, Vector3.forward);
 
-            Vector3 eith = ((perp + perpe) / 2).normalized; //Assume both directions are unit vectors.
+            Vector3 averagePerp = ((perp + nextPerp) / 2).normalized; //Assume both directions are unit vectors.
 
-            pp[i * 2] = cur + eith * width;
-            pp[i * 2 + 1] = cur - eith * width;
+            pp[i * 2] = cur + averagePerp * width;
+            pp[i * 2 + 1] = cur - averagePerp * width;
 
-            outline[i * 2] = cur + eith * (width + outWidth) + outlineDir * outDepth;
-            outline[i * 2 + 1] = cur - eith * (width + outWidth) + outlineDir * outDepth;
+            outline[i * 2] = cur + averagePerp * (width + outWidth) + outlineDir * outDepth;
+            outline[i * 2 + 1] = cur - averagePerp * (width + outWidth) + outlineDir * outDepth;
         }
 
         int[] triangles = new int[pts.Count * 6 - 6];
