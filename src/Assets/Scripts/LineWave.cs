@@ -91,8 +91,8 @@ public class LineWave : MonoBehaviour
     /// </summary>
     void RegenerateLine()
     {
-        Vector3[] pp = new Vector3[pts.Count * 2];
-        Vector3[] outline = new Vector3[pp.Length];
+        Vector3[] vertices = new Vector3[pts.Count * 2];
+        Vector3[] outline = new Vector3[vertices.Length];
 
         for (int i = 1; i < pts.Count; i++)
         {
@@ -106,8 +106,8 @@ public class LineWave : MonoBehaviour
             //Start
             if (i == 1)
             {
-                pp[0] = prev + perp * width;
-                pp[1] = prev - perp * width;
+                vertices[0] = prev + perp * width;
+                vertices[1] = prev - perp * width;
 
                 outline[0] = prev + perp * (width + outWidth) + outlineDir * outDepth;
                 outline[1] = prev - perp * (width + outWidth) + outlineDir * outDepth;
@@ -124,25 +124,25 @@ public class LineWave : MonoBehaviour
 
                     Vector3 either = ((perp + futurePerp) / 2).normalized;
 
-                    pp[i * 2] = cur + either * width;
-                    pp[i * 2 + 1] = cur - either * width;
+                    vertices[i * 2] = cur + either * width;
+                    vertices[i * 2 + 1] = cur - either * width;
 
                     outline[i * 2] = cur + either * (width + outWidth) + outlineDir * outDepth;
                     outline[i * 2 + 1] = cur - either * (width + outWidth) + outlineDir * outDepth;
 
-                    pp[0] = cur + either * width;
-                    pp[1] = cur - either * width;
+                    vertices[0] = cur + either * width;
+                    vertices[1] = cur - either * width;
 
                     outline[0] = cur + either * (width + outWidth) + outlineDir * outDepth;
                     outline[1] = cur - either * (width + outWidth) + outlineDir * outDepth;
                     break;
                 }
 
-                pp[pp.Length - 2] = cur + perp * width;
-                pp[pp.Length - 1] = cur - perp * width;
+                vertices[vertices.Length - 2] = cur + perp * width;
+                vertices[vertices.Length - 1] = cur - perp * width;
 
-                outline[pp.Length - 2] = cur + perp * (width + outWidth) + outlineDir * outDepth;
-                outline[pp.Length - 1] = cur - perp * (width + outWidth) + outlineDir * outDepth;
+                outline[vertices.Length - 2] = cur + perp * (width + outWidth) + outlineDir * outDepth;
+                outline[vertices.Length - 1] = cur - perp * (width + outWidth) + outlineDir * outDepth;
                 continue;
             }
 
@@ -154,8 +154,8 @@ public class LineWave : MonoBehaviour
 
             Vector3 averagePerp = ((perp + nextPerp) / 2).normalized; //Assume both directions are unit vectors.
 
-            pp[i * 2] = cur + averagePerp * width;
-            pp[i * 2 + 1] = cur - averagePerp * width;
+            vertices[i * 2] = cur + averagePerp * width;
+            vertices[i * 2 + 1] = cur - averagePerp * width;
 
             outline[i * 2] = cur + averagePerp * (width + outWidth) + outlineDir * outDepth;
             outline[i * 2 + 1] = cur - averagePerp * (width + outWidth) + outlineDir * outDepth;
@@ -176,35 +176,35 @@ public class LineWave : MonoBehaviour
 
         //Texture Coordinates.
         Vector2[] uvs = new Vector2[pts.Count * 2];
-        Color[] colorz = new Color[pts.Count * 2];
+        Color[] vertexColors = new Color[pts.Count * 2];
 
-        float angle = 0;
+        float texCoord = 0;
 
         for (int i = 0; i < pts.Count; i++)
         {
-            uvs[i * 2] = new Vector2(0, angle);
-            uvs[i * 2 + 1] = new Vector2(1, angle);
+            uvs[i * 2] = new Vector2(0, texCoord);
+            uvs[i * 2 + 1] = new Vector2(1, texCoord);
 
-            colorz[i * 2] = colors[i];
-            colorz[i * 2 + 1] = colors[i];
+            vertexColors[i * 2] = colors[i];
+            vertexColors[i * 2 + 1] = colors[i];
 
-            angle += materialScale;
+            texCoord += materialScale;
         }
 
-        Vector3[] normals = new Vector3[pp.Length];
+        Vector3[] normals = new Vector3[vertices.Length];
         Vector3 normalVal = -Vector3.forward;
 
         if (invertNormals)
             normalVal = -normalVal;
 
-        for (int i = 0; i < pp.Length; i++)
+        for (int i = 0; i < vertices.Length; i++)
             normals[i] = normalVal;
 
         Mesh mesh = new Mesh();
-        mesh.vertices = pp;
+        mesh.vertices = vertices;
         mesh.triangles = triangles;
         mesh.uv = uvs;
-        mesh.colors = colorz;
+        mesh.colors = vertexColors;
         mesh.normals = normals;
 
         mesh.name = "Line";
