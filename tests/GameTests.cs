@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs, each through the example's scenes and the stand-in's frame step in steps of 0.1 s.
+// The game at work, each part through the example's scenes and the stand-in's frame step in steps of 0.1 s.
 public class GameTests
 {
     public GameTests()
